@@ -332,7 +332,7 @@ public static class Host
         }
         Time.deltaTime = dt * Time.timeScale;
         foreach (var script in Scripts(objects)) script.Call("Update");
-        foreach (var component in objects.Where(o => o.live).SelectMany(o => o.components).ToList()) component.Tick(dt);
+        foreach (var component in objects.Where(o => o.live).SelectMany(o => o.components)) component.Tick(dt);
     }
 
     static IEnumerable<MonoBehaviour> Scripts(GameObject[] objects) => objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>());
