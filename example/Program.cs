@@ -23,7 +23,6 @@ public static class Game
     public static GameObject canvas, manager, player, doorA, doorB, lamp, root, monster;
     public static float time;
 
-    // "KEYS FRAMES": keys held ("-" for none), going down on the first of FRAMES frames of 1/50 s (1 when left out).
     public static void Step(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

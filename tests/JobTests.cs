@@ -71,9 +71,9 @@ public class JobTests
     public void FootstepsFollowTheGround()
     {
         var sound = Of<AudioSource>(Game.player, "walksound");
-        Play("x", "e");
-        Assert.Equal("insideSound", sound.clip.name);
-        Play("s 50");
+        Play("x", "e", "w 50");
+        Assert.True(sound.clip.name == "insideSound" && sound.time > 0.9f);
+        Play("s 100");
         Assert.Equal("outsideSound", sound.clip.name);
     }
 

@@ -283,10 +283,12 @@ public class AudioSource : Behaviour
     bool paused;
     public AudioClip clip;
     public bool isPlaying;
+    public float time;
 
-    public void Play() => (isPlaying, paused) = (true, false);
+    public void Play() => (isPlaying, paused, time) = (true, false, 0);
     public void Pause() => (isPlaying, paused) = (false, paused || isPlaying);
     public void UnPause() => (isPlaying, paused) = (isPlaying || paused, false);
+    internal override void Tick(float dt) => time += isPlaying ? dt : 0;
 }
 
 public class Animator : Behaviour

@@ -49,7 +49,7 @@ public class monsterScript : MonoBehaviour
 
             if(Vector3.Distance(transform.position, GameObject.Find("player").transform.position) < 2)
             {
-                transform.LookAt(transform.position);
+                transform.LookAt(GameObject.Find("player").transform.position);
                 transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0);
 
 

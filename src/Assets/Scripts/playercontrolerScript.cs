@@ -39,7 +39,7 @@ public class playercontrolerScript : MonoBehaviour
 
             Collider[] colliders = Physics.OverlapBox(transform.position, new Vector3(2, 2, 2), Quaternion.Euler(0, 0, 0), LayerMask.GetMask("terrainBoxes"));
            
-            if(colliders.Length > 0)
+            if(colliders.Length > 0 && transform.Find("walksound").GetComponent<AudioSource>().clip != (colliders[0].name == "outsideBox" ? outsideSound : insideSound))
             {
                 if(colliders[0].name == "outsideBox")
                 {
