@@ -21,7 +21,7 @@ public class doorScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool flag = true;
+        bool unlocked = true;
 
         i = 0;
 
@@ -29,13 +29,13 @@ public class doorScript : MonoBehaviour
         {
             if (GameObject.Find("GameManager").GetComponent<gamemanagerscript>().buttons[buttonsToOpen[i]] == false)
             {
-                flag = false;
+                unlocked = false;
             }
 
             i = i + 1;
         }
 
-        if (flag && rotationLeft > 0 && openClockwise == false)
+        if (unlocked && rotationLeft > 0 && openClockwise == false)
         {
            if (Time.timeScale != 0) transform.Find("doorsound").gameObject.SetActive(true);
             transform.Find("DOOR").Find("Door").Rotate(Time.deltaTime * 100, 0, 0);
@@ -43,7 +43,7 @@ public class doorScript : MonoBehaviour
 
         }
         else
-        if (flag && rotationLeft > 0 && openClockwise)
+        if (unlocked && rotationLeft > 0 && openClockwise)
         {
             if (Time.timeScale != 0) transform.Find("doorsound").gameObject.SetActive(true);
             transform.Find("DOOR").Find("Door").Rotate(-Time.deltaTime * 90, 0, 0);

@@ -19,9 +19,9 @@ public class intermitentLightScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float rand = Mathf.PerlinNoise(lightTimer * 3f, 0);
+        float noise = Mathf.PerlinNoise(lightTimer * 3f, 0);
 
-        if (rand > 0.25f)
+        if (noise > 0.25f)
         {
             lightTimer = lightTimer + Time.deltaTime;
 

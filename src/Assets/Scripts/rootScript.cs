@@ -3,25 +3,25 @@ using UnityEngine.AI;
 
 public class rootScript : MonoBehaviour
 {
-    bool enabled;
+    bool triggered;
     public float maxRadius = 5;
     float delayTimer = 1;
 
     public GameObject rootsObj;
 
-    float rootSpawnInterval;
+    float rootSpawnTimer;
 
     // Update is called once per frame
     void Update()
     {
-        if(enabled == false && Physics.OverlapBox(transform.Find("rootTrigger").position, transform.Find("rootTrigger").localScale / 2, Quaternion.Euler(0, 0, 0), LayerMask.GetMask("player")).Length > 0)
+        if(triggered == false && Physics.OverlapBox(transform.Find("rootTrigger").position, transform.Find("rootTrigger").localScale / 2, Quaternion.Euler(0, 0, 0), LayerMask.GetMask("player")).Length > 0)
         {
-            enabled = true;
+            triggered = true;
             transform.Find("sound").GetComponent<AudioSource>().Play();
         }
 
 
-        if (enabled)
+        if (triggered)
         {
             delayTimer = delayTimer - Time.deltaTime;
 
@@ -32,11 +32,11 @@ public class rootScript : MonoBehaviour
                 if(GetComponent<NavMeshObstacle>().radius < maxRadius) 
                 { GetComponent<NavMeshObstacle>().radius = GetComponent<NavMeshObstacle>().radius + Time.deltaTime * 0.5f;
 
-                    rootSpawnInterval = rootSpawnInterval + Time.deltaTime * 20;
+                    rootSpawnTimer = rootSpawnTimer + Time.deltaTime * 20;
 
-                    if (rootSpawnInterval > 1)
+                    if (rootSpawnTimer > 1)
                     {
-                        rootSpawnInterval--;
+                        rootSpawnTimer--;
 
                         int rot = Random.Range(-180, 180);
                         float posX = transform.position.x + Mathf.Cos(rot * Mathf.Deg2Rad) * GetComponent<NavMeshObstacle>().radius;
