@@ -4,7 +4,6 @@ using UnityEngine.AI;
 public class monsterScript : MonoBehaviour
 {
 
-    bool enabled;
     string action = "paused";
     float spawnTimer = 3;
     float killTimer = 1;

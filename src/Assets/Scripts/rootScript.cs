@@ -42,7 +42,7 @@ public class rootScript : MonoBehaviour
                         float posX = transform.position.x + Mathf.Cos(rot * Mathf.Deg2Rad) * GetComponent<NavMeshObstacle>().radius;
                         float posZ = transform.position.z + Mathf.Sin(rot * Mathf.Deg2Rad) * GetComponent<NavMeshObstacle>().radius;
 
-                        GameObject newRoot = Instantiate(rootsObj, new Vector3(posX, -4, posZ), Quaternion.Euler(0, Random.Range(-180f, 180f), 0), transform);
+                        Instantiate(rootsObj, new Vector3(posX, -4, posZ), Quaternion.Euler(0, Random.Range(-180f, 180f), 0), transform);
                     }
 
                 }
