@@ -5,9 +5,9 @@ using UnityEngine.Video;
 using Xunit;
 
 // Each test plays the example's scene afresh; one class, so one at a time.
-public class JobTests
+public class GameTests
 {
-    public JobTests() => Game.Build();
+    public GameTests() => Game.Build();
 
     static void Play(params string[] steps) => steps.ToList().ForEach(Game.Step);
 
